@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using Client.PC.MainApp.Modules.ServerList.ViewModels;
+using VelviRix.Common.Extends;
+using VelviRix.Common.Models;
+
+namespace Client.PC.MainApp.Modules.ServerList.Views
+{
+    /// <summary>
+    /// ServerListInfoControl.xaml 的交互逻辑
+    /// </summary>
+    public partial class ServerListInfoControl : UserControl
+    {
+        public ServerListInfoControl()
+        {
+            // playerListView stays null until this call loads the XAML, so use it only afterwards.
+            InitializeComponent();
+        }
+    }
+}
