@@ -1,6 +1,6 @@
 using Common.Extends;
 using Common.Models;
-using Common.Models.KeyBindingModel;
+using static Common.Models.KeyBindingModel;
 using Newtonsoft.Json;
 using RestSharp;
 using System.Collections.Generic;

@@ -110,8 +110,8 @@ namespace Client.PC.MainApp.Business
                 }
                 else
                 {
-                    // On first use the table is created and a default model is returned; nothing
-                    // is stored yet.
+                    // On first use the table is created with one row holding a default model, the
+                    // row that later updates change, and that default model is returned.
                     SqlLiteHelper.CreateTable<T>(ConfigConnection, strTableName);
                     return new T();
                 }

@@ -1,6 +1,4 @@
 using Common.Models;
-using Common.Models.Domain;
-using Common.Models.Domain.Api.Standard;
 using System;
 
 namespace Client.PC.MainApp.Business

@@ -1,4 +1,4 @@
-using Client.PC.UpdateApp.Models;
+using Common.Models;
 using Newtonsoft.Json;
 using RestSharp;
 

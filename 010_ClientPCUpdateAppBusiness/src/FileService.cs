@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Client.PC.UpdateApp.Models;
+using Common.Models;
 using Newtonsoft.Json;
 using RestSharp;
 

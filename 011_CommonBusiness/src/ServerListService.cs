@@ -610,10 +610,10 @@ namespace Common.Business
         public List<ComboBoxModel> GetEnumTypes<T>()
         {
             var datas = new List<ComboBoxModel>();
-            var arr = Enum.GetValues(typeof(T));
+            var arr = System.Enum.GetValues(typeof(T));
             foreach (int item in arr)
             {
-                string name = Enum.GetName(typeof(T), item);
+                string name = System.Enum.GetName(typeof(T), item);
                 datas.Add(new ComboBoxModel { Code = item, Name = name });
             }
             return datas;

@@ -1,0 +1,35 @@
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using Xunit;
+
+// The tests point the process-wide HTTP proxy at their own peers, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    static class Proxy
+    {
+        /// <summary>
+        /// Sends every HTTP request of the code under test to 127.0.0.1:port.
+        /// </summary>
+        public static void Use(int port)
+        {
+            var proxy = new WebProxy("http://127.0.0.1:" + port);
+            WebRequest.DefaultWebProxy = proxy;
+            HttpClient.DefaultProxy = proxy;
+        }
+
+        /// <summary>
+        /// Points the proxy at a loopback port where nothing listens.
+        /// </summary>
+        public static void UseUnreachable()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Use(port);
+        }
+    }
+}
