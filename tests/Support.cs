@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -10,6 +12,16 @@ namespace Tests
 {
     static class Proxy
     {
+        private static readonly Lazy<int> ApiPort = new Lazy<int>(() => Stubs.ApiServer.ApiServerHost.Start(0, Path.Combine(AppContext.BaseDirectory, "data")));
+
+        /// <summary>
+        /// Sends every HTTP request of the code under test to the API stand-in.
+        /// </summary>
+        public static void UseApi()
+        {
+            Use(ApiPort.Value);
+        }
+
         /// <summary>
         /// Sends every HTTP request of the code under test to 127.0.0.1:port.
         /// </summary>

@@ -1,0 +1,20 @@
+using System;
+
+namespace Client.PC.UpdateApp.Business
+{
+    /// <summary>
+    /// 更新程序入口：打印最新版本及其文件
+    /// </summary>
+    public class Program
+    {
+        public static void Main(string[] args)
+        {
+            var version = ServiceFactory.GetClientServerService().GetAPIClientVersion();
+            Console.WriteLine("最新版本: " + version.Version + " (VersionID " + version.VersionID + ")");
+            foreach (var file in ServiceFactory.GetFileService().GetUpdateFiles(version.VersionID))
+            {
+                Console.WriteLine(file.FileName + "  " + file.FileSize + "  " + file.MD5);
+            }
+        }
+    }
+}
