@@ -3,7 +3,7 @@ using Prism.Ioc;
 using Prism.Modularity;
 using Prism.Unity;
 using System;
-using VelviRix.Common.Extends;
+using Common.Extends;
 using System.Windows;
 using System.Threading.Tasks;
 using System.Windows.Threading;

@@ -35,7 +35,7 @@ namespace Common.Business
         /// <summary>
         /// 查询服务器信息
         /// </summary>
-        public (GameServerInfo info,List<ServerPlayerInfo> playerInfos) QueryGameServerPlayerInfo(GameServerInfo info)
+        public (GameServerInfo gameServer,List<ServerPlayerInfo> playerInfos) QueryGameServerPlayerInfo(GameServerInfo info)
         {
             // The player list is never empty: a placeholder row stands for "query failed" or "no
             // players".

@@ -28,6 +28,7 @@ using Prism.Mvvm;
 using System.Windows.Controls;
 using System.Windows;
 using Client.PC.MainApp.Modules.CustomDialogs.Views;
+using ServerListService = Client.PC.MainApp.Business.ServerListService;
 
 namespace Client.PC.MainApp.Modules.ServerList.ViewModels
 {
@@ -276,7 +277,7 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
             Task.Factory.StartNew(() =>
             {
                 var gameServer = ServiceFactory.GetServerListService() as ServerListService;
-                var datal = gameServer.GetGameServerDatas((GameServerGameType)GameTypeValue, GameServerNetType.All, (GameServerModeType)GameServerTypeValue);
+                var datal = gameServer.GetGameServerDatas((GameServerGameType)GameTypeValue, GameServerNetType.ALL, (GameServerModeType)GameServerTypeValue);
                 // If there are no servers, the old list stays on screen. The continuation still
                 // runs and clears the open status.
                 if (datal.Count == 0) return;
@@ -332,7 +333,7 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
 
                     
                     // CSGO servers look up maps under "csgo", and every other group uses "css".
-                    var doownloadMapList = ServiceFactory.GetDownloadService().GetDownloadMapList(Map, info.ServerGroup==GameServerGameType.CSGO?"csgo":"css");
+                    var doownloadMapList = ServiceFactory.GetDownloadService().GetDownloadMapList(Map, info.ServerGroup==GameServerGameType.CounterStrikeGlobalOffensive?"csgo":"css");
                      
                     // A null list is tolerated. Only an exact map-name match counts.
                     var mapInfo = doownloadMapList?.FirstOrDefault(x => x.mapname == Map);
@@ -431,7 +432,7 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
                 DataContext= new JoinGameCustomDialogControlViewModel(ea)
             };
 
-            ea.GetEvent<GameServerInfoSentEvent>().Publish((selectedItem, DialogOpenStatusEnum.ServerListView, this.DialogHostIdentifier));
+            ea.GetEvent<GameServerInfoSentEvent>().Publish((selectedItem, DialogOpenStatusEnum.服务器列表打开区服选择框, this.DialogHostIdentifier));
 
             DialogHost.Show(join, this.DialogHostIdentifier);
         }
@@ -457,7 +458,7 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
             {
                 DataContext = new JoinGameCustomDialogControlViewModel(ea)
             };
-            ea.GetEvent<GameServerInfoSentEvent>().Publish((selectedItem, DialogOpenStatusEnum.ServerListView, this.DialogHostIdentifier));
+            ea.GetEvent<GameServerInfoSentEvent>().Publish((selectedItem, DialogOpenStatusEnum.服务器列表打开区服选择框, this.DialogHostIdentifier));
 
             DialogHost.Show(join, this.DialogHostIdentifier);
         }
@@ -501,7 +502,7 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
                 DataContext = new JoinGameCustomDialogControlViewModel(ea)
             };
 
-            ea.GetEvent<GameServerInfoSentEvent>().Publish((ContextMenuGameServerInfo, DialogOpenStatusEnum.ServerListView, this.DialogHostIdentifier));
+            ea.GetEvent<GameServerInfoSentEvent>().Publish((ContextMenuGameServerInfo, DialogOpenStatusEnum.服务器列表打开区服选择框, this.DialogHostIdentifier));
 
             DialogHost.Show(join, this.DialogHostIdentifier);
         }
@@ -516,9 +517,9 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
             if (ContextMenuGameServerInfo == null) return;
 
             ServerListInfoControl serverListInfoControl = new ServerListInfoControl { DataContext = new ServerListInfoControlViewModel(ea) };
-            // The info dialog is sent LocalServerListView, while the join dialogs get
-            // ServerListView.
-            ea.GetEvent<GameServerInfoSentEvent>().Publish((ContextMenuGameServerInfo, DialogOpenStatusEnum.LocalServerListView, this.DialogHostIdentifier));
+            // The info dialog is sent 服务器列表打开服务器详细信息, which makes it load the
+            // server, while the join dialogs get 服务器列表打开区服选择框.
+            ea.GetEvent<GameServerInfoSentEvent>().Publish((ContextMenuGameServerInfo, DialogOpenStatusEnum.服务器列表打开服务器详细信息, this.DialogHostIdentifier));
             DialogHost.Show(serverListInfoControl, this.DialogHostIdentifier);
         }
 

@@ -130,9 +130,9 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
             var v = new JoinGameCustomDialogControl();
             var vm = new JoinGameCustomDialogControlViewModel(ea);
             v.DataContext = vm;
-            // Sent with CurrentDialogOpen, which LoadServerInfo ignores, so this does not query
-            // the server again.
-            ea.GetEvent<GameServerInfoSentEvent>().Publish((Info, DialogOpenStatusEnum.CurrentDialogOpen, DialogHostIdentifier));
+            // Sent with 服务器列表的服务器详细信息打开区服选择框, which LoadServerInfo ignores, so
+            // this does not query the server again.
+            ea.GetEvent<GameServerInfoSentEvent>().Publish((Info, DialogOpenStatusEnum.服务器列表的服务器详细信息打开区服选择框, DialogHostIdentifier));
             DialogHost.Show(v, DialogHostIdentifier);
         }
 
@@ -176,7 +176,7 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
                     Ping = INFO.Ping.ToString();
                     PlayerInfos = playerInfo;
                     // CSGO servers look up "csgo" maps; every other group looks up "css".
-                    var mapInfoTemp = ServiceFactory.GetDownloadService().GetDownloadMapList(Map, info.ServerGroup == GameServerGameType.CSGO ? "csgo" : "css");
+                    var mapInfoTemp = ServiceFactory.GetDownloadService().GetDownloadMapList(Map, info.ServerGroup == GameServerGameType.CounterStrikeGlobalOffensive ? "csgo" : "css");
                     // The list may be null or hold other maps. Only an exact name match supplies
                     // the translation and size.
                     var mapInfo = mapInfoTemp?.FirstOrDefault(x => x.mapname == Map);
@@ -201,8 +201,9 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
         /// </summary>
         private void LoadServerInfo((GameServerInfo, DialogOpenStatusEnum, string) obj)
         {
-            // Only SetDialog publishes trigger a refresh.
-            if (obj.Item2 != DialogOpenStatusEnum.SetDialog) return;
+            // Only 服务器列表打开服务器详细信息 publishes (the server list's info dialog) trigger
+            // a refresh.
+            if (obj.Item2 != DialogOpenStatusEnum.服务器列表打开服务器详细信息) return;
             RefreshServerInfo(obj.Item1);
         }
     }

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Client.PC.MainApp.Modules.ServerList.ViewModels;
-using VelviRix.Common.Models;
+using Common.Models;
 
 namespace Client.PC.MainApp.Modules.ServerList.Views
 {

@@ -1,8 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using Client.PC.MainApp.Modules.ServerList.ViewModels;
-using VelviRix.Common.Extends;
-using VelviRix.Common.Models;
+using Common.Extends;
+using Common.Models;
 
 namespace Client.PC.MainApp.Modules.ServerList.Views
 {

@@ -3,7 +3,6 @@ using Client.PC.MainApp.Modules.Download.Views;
 using Prism.Ioc;
 using Prism.Modularity;
 using Prism.Regions;
-using Prism.Services.Dialogs;
 
 namespace VelviRix.Client.PC.MainApp.Modules.Download
 {

@@ -15,6 +15,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using ServerListService = Client.PC.MainApp.Business.ServerListService;
 
 namespace Client.PC.MainApp.Modules.Home.ViewModels
 {
@@ -136,7 +137,7 @@ namespace Client.PC.MainApp.Modules.Home.ViewModels
             };
             // Published before the dialog is shown so the new dialog view model, subscribed on
             // this same aggregator in its constructor, receives the server info.
-            ea.GetEvent<GameServerInfoSentEvent>().Publish((Info, DialogOpenStatusEnum.Open, "HomeRootDialog"));
+            ea.GetEvent<GameServerInfoSentEvent>().Publish((Info, DialogOpenStatusEnum.主页打开区服选择框, "HomeRootDialog"));
             DialogHost.Show(joinGameCustomDialogControl, "HomeRootDialog");
         }
     }

@@ -1,7 +1,6 @@
 using Common.Enum;
 using Common.Extends;
 using Common.Models;
-using Common.Models.SQLite;
 using Client.PC.MainApp.Business;
 using Client.PC.MainApp.Extends;
 using Client.PC.MainApp.Models.ConfigModels;
@@ -198,12 +197,13 @@ namespace Client.PC.MainApp.Modules.Home.ViewModels
 
         /// <summary>
         /// The parameter is the mode number as text from the view; Convert.ToInt32 throws on
-        /// non-numeric input and returns 0 for null. Only the saved config changes here, not the
-        /// GameModel property used to start the game.
+        /// non-numeric input and returns 0 for null. The saved config and the GameModel property
+        /// used to start the game both take the new mode.
         /// </summary>
         void ExecuteGameModelClickCommand(string GameModel)
         {
             HomeConfigModel.GameModel = Convert.ToInt32(GameModel);
+            this.GameModel = (GameModelType)HomeConfigModel.GameModel;
             ServiceFactory.GetConfigService().UpdateConfig(HomeConfigModel, ConfigTableName);
         }
 
@@ -222,8 +222,7 @@ namespace Client.PC.MainApp.Modules.Home.ViewModels
 
         void ExecuteStartGameCommand()
         {
-            // Uses the mode loaded at startup, not one just picked in this session, since clicks
-            // only update the config.
+            // Uses the mode loaded at startup or the one picked since.
             JoinGameHelper.StartGameNoJoinServer((int)GameModel);
         }
 
