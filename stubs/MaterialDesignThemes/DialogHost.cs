@@ -1,7 +1,6 @@
 // Stand-in for the MaterialDesignThemes library: DialogHost, which shows dialog content over its own content.
 using System;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -32,7 +31,6 @@ namespace MaterialDesignThemes.Wpf
         private Border overlay;
         private ContentControl dialog;
         private object shownContent;
-        private TaskCompletionSource<object> closed;
 
         public DialogHost()
         {
@@ -74,17 +72,14 @@ namespace MaterialDesignThemes.Wpf
 
         /// <summary>
         /// Opens the last loaded host with the identifier, showing the content instead of its DialogContent until it
-        /// closes. The task completes (with null) when it closes.
+        /// closes.
         /// </summary>
-        public static Task<object> Show(object content, object dialogIdentifier)
+        public static void Show(object content, object dialogIdentifier)
         {
             DialogHost host = Find(dialogIdentifier);
-            host.closed?.TrySetResult(null);
-            host.closed = new TaskCompletionSource<object>();
             host.shownContent = content;
             host.SetCurrentValue(IsOpenProperty, true);
             host.UpdateDialog();
-            return host.closed.Task;
         }
 
         /// <summary>Closes the last loaded host with the identifier.</summary>
@@ -120,8 +115,6 @@ namespace MaterialDesignThemes.Wpf
             if (!host.IsOpen)
             {
                 host.shownContent = null;
-                host.closed?.TrySetResult(null);
-                host.closed = null;
             }
             host.UpdateDialog();
         }

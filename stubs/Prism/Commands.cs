@@ -4,26 +4,21 @@ using System.Windows.Input;
 
 namespace Prism.Commands
 {
-    /// <summary>Command that calls an action, optionally guarded by a can-execute check.</summary>
+    /// <summary>Command that calls an action; it can always execute.</summary>
     public class DelegateCommand : ICommand
     {
         private readonly Action execute;
-        private readonly Func<bool> canExecute;
 
-        public DelegateCommand(Action execute, Func<bool> canExecute = null)
+        public DelegateCommand(Action execute)
         {
             this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            this.canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged { add { } remove { } }
 
-        public bool CanExecute(object parameter) => canExecute == null || canExecute();
+        public bool CanExecute(object parameter) => true;
 
         public void Execute(object parameter) => execute();
-
-        /// <summary>Raises CanExecuteChanged.</summary>
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     /// <summary>Command that calls an action with the command parameter as T.</summary>
@@ -36,7 +31,7 @@ namespace Prism.Commands
             this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
         }
 
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged { add { } remove { } }
 
         public bool CanExecute(object parameter) => true;
 
@@ -49,8 +44,5 @@ namespace Prism.Commands
             }
             execute(parameter == null ? default : (T)parameter);
         }
-
-        /// <summary>Raises CanExecuteChanged.</summary>
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 }

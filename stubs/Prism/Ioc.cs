@@ -9,12 +9,6 @@ namespace Prism.Ioc
     /// <summary>Registers types with the container.</summary>
     public interface IContainerRegistry
     {
-        /// <summary>Maps TFrom to TTo; each resolve creates a new TTo.</summary>
-        IContainerRegistry Register<TFrom, TTo>() where TTo : TFrom;
-
-        /// <summary>Makes T a single instance.</summary>
-        IContainerRegistry RegisterSingleton<T>();
-
         /// <summary>Makes T resolve to the given instance.</summary>
         IContainerRegistry RegisterInstance<T>(T instance);
 
@@ -34,18 +28,6 @@ namespace Prism.Ioc
     internal sealed class UnityContainerExtension : IContainerRegistry, IContainerProvider
     {
         private readonly IUnityContainer container = new UnityContainer();
-
-        public IContainerRegistry Register<TFrom, TTo>() where TTo : TFrom
-        {
-            container.RegisterType<TFrom, TTo>();
-            return this;
-        }
-
-        public IContainerRegistry RegisterSingleton<T>()
-        {
-            container.RegisterSingleton<T>();
-            return this;
-        }
 
         public IContainerRegistry RegisterInstance<T>(T instance)
         {
