@@ -2,6 +2,7 @@ using Prism.Regions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using VelviRix.Client.PC.MainApp.ViewModels;
 
 namespace VelviRix.Client.PC.MainApp.Views
 {
@@ -63,6 +64,14 @@ namespace VelviRix.Client.PC.MainApp.Views
                 }
                 return;
             }
+        }
+
+        /// <summary>
+        /// Forwards the window's size change to SizeChangedCommand with the window, which saves the size.
+        /// </summary>
+        private void MWindow_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            (DataContext as MainWindowViewModel)?.SizeChangedCommand.Execute(this);
         }
 
     }

@@ -6,7 +6,7 @@ namespace Client.PC.MainApp.Modules.Download.Views
     {
         public DownloadControl()
         {
-            // Loads the XAML markup, which for this view holds only an empty Grid.
+            // Loads the XAML markup: two tabs holding the ResourceDownloadRegion and MapDownloadRegion regions.
             InitializeComponent();
         }
     }

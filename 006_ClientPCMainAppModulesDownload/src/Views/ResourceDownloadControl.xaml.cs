@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using Client.PC.MainApp.Modules.Download.ViewModels;
 
 namespace Client.PC.MainApp.Modules.Download.Views
 {
@@ -8,6 +9,14 @@ namespace Client.PC.MainApp.Modules.Download.Views
         {
             // ConsoleTextBox is null until this call loads the markup, so use it only afterwards.
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// TextChanged of the log box → TextChangedCommand with ConsoleTextBox, which scrolls it to the newest line.
+        /// </summary>
+        private void ConsoleTextBox_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            (DataContext as ResourceDownloadControlViewModel)?.TextChangedCommand.Execute(ConsoleTextBox);
         }
     }
 }
