@@ -14,7 +14,6 @@ namespace QueryMaster
     /// </summary>
     public class ServerInfo
     {
-        public string Name { get; set; }
         public string Map { get; set; }
         public int Players { get; set; }
         public int MaxPlayers { get; set; }
@@ -59,7 +58,8 @@ namespace QueryMaster
             try
             {
                 reader.ReadByte();
-                var info = new ServerInfo { Name = ReadString(reader), Map = ReadString(reader) };
+                ReadString(reader);
+                var info = new ServerInfo { Map = ReadString(reader) };
                 ReadString(reader);
                 ReadString(reader);
                 reader.ReadInt16();
