@@ -10,6 +10,11 @@ namespace Client.PC.UpdateApp.Business
         public static void Main(string[] args)
         {
             var version = ServiceFactory.GetClientServerService().GetAPIClientVersion();
+            if (version == null)
+            {
+                Console.WriteLine("无法获取最新版本");
+                Environment.Exit(1);
+            }
             Console.WriteLine("最新版本: " + version.Version + " (VersionID " + version.VersionID + ")");
             foreach (var file in ServiceFactory.GetFileService().GetUpdateFiles(version.VersionID))
             {
