@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using Common.Enum;
 
 namespace Common.Extends
 {
@@ -42,7 +43,7 @@ namespace Common.Extends
     public static class JoinGameHelper
     {
         /// <summary>
-        /// 启动游戏并加入服务器；type 0 为国服（-perfectworld）
+        /// 启动游戏并加入服务器；type 1 为国际服，其余为国服（-perfectworld）
         /// </summary>
         public static void StartGame(string ip, int port, int type)
         {
@@ -59,7 +60,7 @@ namespace Common.Extends
 
         private static void Start(int type, string connect)
         {
-            string args = type == 0 ? "-perfectworld" : "";
+            string args = type == (int)GameModelType.GLOBAL ? "" : "-perfectworld";
             if (connect != null) args = (args + " " + connect).Trim();
             Process.Start(new ProcessStartInfo("steam://rungameid/730//" + args.Replace(" ", "%20")) { UseShellExecute = true });
         }
