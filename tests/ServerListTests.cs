@@ -20,5 +20,12 @@ namespace Tests
             Assert.All(css, x => Assert.Equal(GameServerGameType.CounterStrikeSourceV34, x.ServerGroup));
             Assert.Equal(35, service.GetGameServerDatas().Count);
         }
+
+        [Fact]
+        public void ErrorPagesFromTheApiGiveTheBuiltInList()
+        {
+            Proxy.UseErrorPages();
+            Assert.Equal(35, ServiceFactory.GetServerListService().GetGameServerDatas().Count);
+        }
     }
 }

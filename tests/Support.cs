@@ -14,12 +14,23 @@ namespace Tests
     {
         private static readonly Lazy<int> ApiPort = new Lazy<int>(() => Stubs.ApiServer.ApiServerHost.Start(0, Path.Combine(AppContext.BaseDirectory, "data")));
 
+        // With no data files every API route fails, and the stand-in answers 500 with a plain-text message.
+        private static readonly Lazy<int> ErrorPagePort = new Lazy<int>(() => Stubs.ApiServer.ApiServerHost.Start(0, Directory.CreateTempSubdirectory().FullName));
+
         /// <summary>
         /// Sends every HTTP request of the code under test to the API stand-in.
         /// </summary>
         public static void UseApi()
         {
             Use(ApiPort.Value);
+        }
+
+        /// <summary>
+        /// Sends every HTTP request to an API that answers each call with an error status and a non-JSON body.
+        /// </summary>
+        public static void UseErrorPages()
+        {
+            Use(ErrorPagePort.Value);
         }
 
         /// <summary>

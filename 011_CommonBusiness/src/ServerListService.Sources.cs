@@ -16,7 +16,7 @@ namespace Common.Business
             client.Timeout = 2000;
             var request = new RestRequest(Method.POST);
             var response = client.Execute(request);
-            if (response.ErrorException != null || string.IsNullOrEmpty(response.Content))
+            if (!response.IsSuccessful || string.IsNullOrEmpty(response.Content))
             {
                 return GetDefaultServerList();
             }

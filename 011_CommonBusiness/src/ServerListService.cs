@@ -29,8 +29,8 @@ namespace Common.Business
         }
 
         /// <summary>
-        /// Returns "" on failure, which GetGameServerInfos reads as "API unavailable". The body is
-        /// a JSON string, so quoted text such as "\"1.0.1\"" becomes 1.0.1.
+        /// Returns "" on failure or an error status, which GetGameServerInfos reads as "API
+        /// unavailable". The body is a JSON string, so quoted text such as "\"1.0.1\"" becomes 1.0.1.
         /// </summary>
         private string GetAPIServerListVersion()
         {
@@ -39,7 +39,7 @@ namespace Common.Business
             var request = new RestRequest(Method.POST);
             var response = client.Execute(request);
             var content = response.Content;
-            if (response.ErrorException != null || string.IsNullOrEmpty(content))
+            if (!response.IsSuccessful || string.IsNullOrEmpty(content))
             {
                 return "";
             }
