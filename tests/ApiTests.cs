@@ -52,6 +52,8 @@ namespace Tests
             var list = await download.GetResourceList(1, 2);
             var item = Assert.Single(list);
             Assert.Equal(("crate.vmt", "materials/props/crate.vmt"), (item.FileName, item.FilePath));
+            Proxy.UseErrorPages();
+            Assert.Null(await download.GetResourceList(1, 2));
         }
 
         [Fact]

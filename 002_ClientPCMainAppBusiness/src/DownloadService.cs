@@ -29,13 +29,13 @@ namespace Client.PC.MainApp.Business
             client.Timeout = 2000;
             var request = new RestRequest(Method.POST);
             var response = client.Execute(request);
-            // Deserialization happens before the failure check, so a non-JSON error body can throw
-            // here instead of returning null.
-            List<ComboBoxModel> list = JsonConvert.DeserializeObject<List<ComboBoxModel>>(response.Content);
-            if (response.ErrorException != null || string.IsNullOrEmpty(response.Content))
+            // An error status is a failure too, so a non-JSON error body gives null instead of
+            // throwing from the deserialization below.
+            if (!response.IsSuccessful || string.IsNullOrEmpty(response.Content))
             {
                 return null;
             }
+            List<ComboBoxModel> list = JsonConvert.DeserializeObject<List<ComboBoxModel>>(response.Content);
             return new ObservableCollection<ComboBoxModel>(list);
         }
 
@@ -50,13 +50,13 @@ namespace Client.PC.MainApp.Business
             client.Timeout = 2000;
             var request = new RestRequest(Method.POST);
             var response = client.Execute(request);
-            // Same ordering as the server list: a malformed body throws before the null check is
-            // reached.
-            List<ComboBoxModel> list = JsonConvert.DeserializeObject<List<ComboBoxModel>>(response.Content);
-            if (response.ErrorException != null || string.IsNullOrEmpty(response.Content))
+            // An error status is a failure too, so a non-JSON error body gives null instead of
+            // throwing from the deserialization below.
+            if (!response.IsSuccessful || string.IsNullOrEmpty(response.Content))
             {
                 return null;
             }
+            List<ComboBoxModel> list = JsonConvert.DeserializeObject<List<ComboBoxModel>>(response.Content);
             return new ObservableCollection<ComboBoxModel>(list);
         }
 
@@ -70,7 +70,7 @@ namespace Client.PC.MainApp.Business
             client.Timeout = 2000;
             var request = new RestRequest(Method.POST);
             var response = await client.ExecuteAsync(request);
-            if (response.ErrorException != null || string.IsNullOrEmpty(response.Content))
+            if (!response.IsSuccessful || string.IsNullOrEmpty(response.Content))
             {
                 return null;
             }
@@ -82,9 +82,8 @@ namespace Client.PC.MainApp.Business
         /// </summary>
         public List<DownloadMapXMLModel> GetDownloadMapList(string mapname,string gamename)
         {
-            // The map name goes into the query string without encoding, so names with spaces or &
-            // change the request.
-            var client = new RestClient("http://maps.example/map_dl.php?map=" + mapname);
+            // The map name is escaped, so names with spaces, & or # stay one query value.
+            var client = new RestClient("http://maps.example/map_dl.php?map=" + Uri.EscapeDataString(mapname));
             client.Timeout = 2000;
             var request = new RestRequest(Method.POST);
             var response = client.Execute(request);
