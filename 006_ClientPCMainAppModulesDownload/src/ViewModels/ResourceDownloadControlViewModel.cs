@@ -237,8 +237,8 @@ namespace Client.PC.MainApp.Modules.Download.ViewModels
         private static bool IsResourceInsideFolder(ResourceModel item, string folder)
         {
             string filePath = item.FilePath.ToFilePath(folder);
-            // Removes every occurrence of the file name, not only the trailing one.
-            string fileFolder = filePath.Replace(item.FileName, "");
+            // The folder of the target path, so only the trailing file name is removed.
+            string fileFolder = System.IO.Path.GetDirectoryName(filePath) + System.IO.Path.DirectorySeparatorChar;
             return IsInsideFolder(filePath, folder) && IsInsideFolder(fileFolder + item.FileName, folder);
         }
 
@@ -258,14 +258,23 @@ namespace Client.PC.MainApp.Modules.Download.ViewModels
                     Directory.CreateDirectory(bz2filefolder);
                 }
 
-                var testinput = File.OpenRead(bz2filefolder + fileName + ".bz2");
-                var yourcontent = File.Open(bz2filefolder + fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
-
-                // Both streams are closed explicitly before the delete, because File.Delete fails
-                // on an open file.
-                BZip2Helper.Decompress(testinput, yourcontent, true);
-                yourcontent.Close();
-                testinput.Close();
+                // Both streams are closed by the using blocks before any delete, because File.Delete
+                // fails on an open file. On a failure the partial target and its archive are removed,
+                // so the next check finds the file missing and downloads it again.
+                try
+                {
+                    using (var testinput = File.OpenRead(bz2filefolder + fileName + ".bz2"))
+                    using (var yourcontent = File.Open(bz2filefolder + fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
+                    {
+                        BZip2Helper.Decompress(testinput, yourcontent, true);
+                    }
+                }
+                catch
+                {
+                    File.Delete(bz2filefolder + fileName);
+                    File.Delete(bz2filefolder + fileName + ".bz2");
+                    throw;
+                }
 
                 File.Delete(bz2filefolder + fileName + ".bz2");
 
@@ -340,6 +349,14 @@ namespace Client.PC.MainApp.Modules.Download.ViewModels
 
             ResourceList = await ServiceFactory.GetDownloadService().GetResourceList(ServerID, FileTypeID);
 
+            // A failed request gives null: the run ends here and the controls are enabled again.
+            if (ResourceList == null)
+            {
+                AddConsole($"获取资源列表失败，可能是网络问题造成的...");
+                IsEnabled = true;
+                return;
+            }
+
             AddConsole($"已获取{servername}符合格式的文件数量：{ResourceList.Count} 个...");
 
             AddConsole($"执行资源校验...");
@@ -393,9 +410,12 @@ namespace Client.PC.MainApp.Modules.Download.ViewModels
                             await this.Download(ResultItems[i], path, ResultItems[i].FileName + ".bz2", i);
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
-                        // Any exception skips just this file; the loop continues with the rest.
+                        // Any exception skips just this file, after its cause is shown and logged;
+                        // the loop continues with the rest.
+                        AddConsole($"第{i}个文件 {ResultItems[i].FileName}.bz2 下载失败，原因: {ex.Message}");
+                        LogHelper.Error(ex, "素材下载报错 素材:" + ResultItems[i].FileName);
                         continue;
                     }
                 }
@@ -417,7 +437,7 @@ namespace Client.PC.MainApp.Modules.Download.ViewModels
 
                         // The folder passed is the target path with the file name removed,
                         // matching where Download saved the archive.
-                        await Decompress(ResultItems[i].FileName, ResultItems[i].FilePath.ToFilePath(path).Replace(ResultItems[i].FileName, ""), i);
+                        await Decompress(ResultItems[i].FileName, System.IO.Path.GetDirectoryName(ResultItems[i].FilePath.ToFilePath(path)) + System.IO.Path.DirectorySeparatorChar, i);
                     }
                     catch (Exception ex)
                     {
