@@ -77,6 +77,8 @@ namespace Tests
             byte[] content = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "updates", "2.0.0", "lib", "Core.dll"));
             Assert.Equal(Convert.ToHexString(MD5.HashData(content)).ToLowerInvariant(), core.MD5);
             Assert.Equal(content.Length.ToString(), core.FileSize);
+            Proxy.UseUnreachable();
+            Assert.Null(Client.PC.UpdateApp.Business.ServiceFactory.GetFileService().GetUpdateFiles(2));
         }
     }
 }

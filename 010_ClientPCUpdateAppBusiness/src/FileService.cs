@@ -16,6 +16,10 @@ namespace Client.PC.UpdateApp.Business
             request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
             request.AddParameter("VersionID", VersionID);
             var response = client.Execute(request);
+            if (response.ErrorException != null || string.IsNullOrEmpty(response.Content))
+            {
+                return null;
+            }
             return new ObservableCollection<FileModel>(JsonConvert.DeserializeObject<List<FileModel>>(response.Content));
         }
     }

@@ -16,7 +16,13 @@ namespace Client.PC.UpdateApp.Business
                 Environment.Exit(1);
             }
             Console.WriteLine("最新版本: " + version.Version + " (VersionID " + version.VersionID + ")");
-            foreach (var file in ServiceFactory.GetFileService().GetUpdateFiles(version.VersionID))
+            var files = ServiceFactory.GetFileService().GetUpdateFiles(version.VersionID);
+            if (files == null)
+            {
+                Console.WriteLine("无法获取更新文件");
+                Environment.Exit(1);
+            }
+            foreach (var file in files)
             {
                 Console.WriteLine(file.FileName + "  " + file.FileSize + "  " + file.MD5);
             }
