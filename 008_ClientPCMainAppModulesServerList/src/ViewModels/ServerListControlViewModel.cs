@@ -278,9 +278,13 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
             {
                 var gameServer = ServiceFactory.GetServerListService() as ServerListService;
                 var datal = gameServer.GetGameServerDatas((GameServerGameType)GameTypeValue, GameServerNetType.ALL, (GameServerModeType)GameServerTypeValue);
-                // If there are no servers, the old list stays on screen. The continuation still
-                // runs and clears the open status.
-                if (datal.Count == 0) return;
+                // If there are no servers, the list is emptied on the UI thread. The continuation
+                // still runs and clears the open status.
+                if (datal.Count == 0)
+                {
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() => GameServerInfos = new AsyncObservableCollection<GameServerInfo>()));
+                    return;
+                }
                 // Servers are queried concurrently, and ForEach blocks until every query has
                 // finished. Only then is the list published.
                 Parallel.ForEach(datal, (item) => {
