@@ -42,9 +42,9 @@ namespace VelviRix.Client.PC.MainApp
             Application.Current.DispatcherUnhandledException += new DispatcherUnhandledExceptionEventHandler((object sender, DispatcherUnhandledExceptionEventArgs args) =>
             {
                 MessageBox.Show(args.Exception.Message, "报错啦");
-                // Handled is left false, so after the message and log the dispatcher still treats
-                // the exception as unhandled.
                 LogHelper.Error(args.Exception, "UI线程全局异常捕获");
+                // Marks the exception as handled, so the application keeps running after the message.
+                args.Handled = true;
             });
             // Last-chance hook for non-UI threads; it only reports and cannot keep the process
             // alive.
