@@ -33,9 +33,8 @@ namespace Client.PC.MainApp.Models.ConfigModels
             base.LoadFromDataRow(dr);
             // A null column reads as false rather than throwing from Convert.ToBoolean on DBNull.
             this.IsAutoJoinGame = dr["IsAutoJoinGame"] != DBNull.Value && Convert.ToBoolean(dr["IsAutoJoinGame"]);
-            // A null GameModel column loads as 1, not the property initializer's 2, so a fresh
-            // object and one loaded from a row with a null column differ.
-            this.GameModel = dr["GameModel"] != DBNull.Value ? Convert.ToInt32(dr["GameModel"]) : 1;
+            // A null GameModel column loads as the property initializer's default, 2.
+            this.GameModel = dr["GameModel"] != DBNull.Value ? Convert.ToInt32(dr["GameModel"]) : 2;
         }
     }
 }
