@@ -15,7 +15,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using ServerListService = Client.PC.MainApp.Business.ServerListService;
 
 namespace Client.PC.MainApp.Modules.Home.ViewModels
 {
@@ -85,7 +84,7 @@ namespace Client.PC.MainApp.Modules.Home.ViewModels
                 {
                     // Find returns null when no entry has this SortNumber; the query call and the
                     // field reads below then run on that null and the exception is logged.
-                    Info = ((ServerListService)ServiceFactory.GetServerListService()).GetHomeFastSelectorServerList().Find(x => x.SortNumber == SortNumber);
+                    Info = ServiceFactory.GetServerListService().GetHomeFastSelectorServerList().Find(x => x.SortNumber == SortNumber);
                     Info = ServiceFactory.GetQueryService().QueryGameServerInfo(Info);
 
                     Title = Info.ServerName;

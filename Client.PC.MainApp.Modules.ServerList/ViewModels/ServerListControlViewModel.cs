@@ -19,8 +19,6 @@ using Client.PC.MainApp.Modules.ServerList.Views;
 using MaterialDesignThemes.Wpf;
 
 
-using PrismInject = Prism.Ioc;
-
 using Prism.Commands;
 using Prism.Events;
 using Prism.Regions;
@@ -28,7 +26,6 @@ using Prism.Mvvm;
 using System.Windows.Controls;
 using System.Windows;
 using Client.PC.MainApp.Modules.CustomDialogs.Views;
-using ServerListService = Client.PC.MainApp.Business.ServerListService;
 
 namespace Client.PC.MainApp.Modules.ServerList.ViewModels
 {
@@ -276,7 +273,7 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
 
             Task.Factory.StartNew(() =>
             {
-                var gameServer = ServiceFactory.GetServerListService() as ServerListService;
+                var gameServer = ServiceFactory.GetServerListService();
                 var datal = gameServer.GetGameServerDatas((GameServerGameType)GameTypeValue, GameServerNetType.ALL, (GameServerModeType)GameServerTypeValue);
                 // If there are no servers, the list is emptied on the UI thread. The continuation
                 // still runs and clears the open status.
@@ -399,8 +396,8 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
         void ExecuteLoadedCommand()
         {
             GameServerInfos = new AsyncObservableCollection<GameServerInfo>();
-            GameServerTypeList = (ServiceFactory.GetServerListService() as ServerListService).GetEnumTypes<GameServerModeType>();
-            GameTypeList = (ServiceFactory.GetServerListService() as ServerListService).GetEnumTypes<GameServerGameType>();
+            GameServerTypeList = ServiceFactory.GetServerListService().GetEnumTypes<GameServerModeType>();
+            GameTypeList = ServiceFactory.GetServerListService().GetEnumTypes<GameServerGameType>();
             GetServerListConfig();
             // The first load shows no loading dialog.
             RefreshServerListAsync(false);
