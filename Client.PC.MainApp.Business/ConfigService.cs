@@ -85,19 +85,18 @@ namespace Client.PC.MainApp.Business
         /// <returns>配置模型</returns>
         public T GetConfig<T>(string tableName) where T :BaseConfigModel, new()
         {
-            string strTableName = tableName;
             // Double quotes inside the name are doubled so the table name stays a single quoted
             // identifier; a null name becomes an empty identifier.
-            string quotedTableName = "\"" + (strTableName ?? string.Empty).Replace("\"", "\"\"") + "\"";
+            string quotedTableName = "\"" + (tableName ?? string.Empty).Replace("\"", "\"\"") + "\"";
             // Single quotes are doubled because the name is used as a string literal here. Zero
             // rows means the table does not exist yet.
-            using (DataSet dtSource = SqlLiteHelper.ExecuteDataSet(ConfigConnection, "select * from sqlite_master where [type]='table' and [name]='" + (strTableName ?? string.Empty).Replace("'", "''") + "'"))
+            using (DataSet dtSource = SqlLiteHelper.ExecuteDataSet(ConfigConnection, "select * from sqlite_master where [type]='table' and [name]='" + (tableName ?? string.Empty).Replace("'", "''") + "'"))
             {
                 if (dtSource.Tables[0].Rows.Count > 0)
                 {
                     // Brings the table's columns in line with the properties of T before reading,
                     // so a newer model can load an older table.
-                    SqlLiteHelper.CheckColumnExists<T>(ConfigConnection, strTableName);
+                    SqlLiteHelper.CheckColumnExists<T>(ConfigConnection, tableName);
                     // Rows are ordered newest first by MDate, and every row is loaded into the
                     // same result, so fields set by later rows overwrite earlier ones.
                     DataSet dt = SqlLiteHelper.ExecuteDataSet(ConfigConnection, "select * from " + quotedTableName + " order by MDate desc");
@@ -112,7 +111,7 @@ namespace Client.PC.MainApp.Business
                 {
                     // On first use the table is created with one row holding a default model, the
                     // row that later updates change, and that default model is returned.
-                    SqlLiteHelper.CreateTable<T>(ConfigConnection, strTableName);
+                    SqlLiteHelper.CreateTable<T>(ConfigConnection, tableName);
                     return new T();
                 }
             }
@@ -125,13 +124,12 @@ namespace Client.PC.MainApp.Business
         /// <param name="tableName">表名</param>
         public void UpdateConfig<T>(T model,string tableName) where T : BaseConfigModel, new()
         {
-            string strTableName = tableName;
-            string quotedTableName = "\"" + (strTableName ?? string.Empty).Replace("\"", "\"\"") + "\"";
-            using (DataSet dtSource = SqlLiteHelper.ExecuteDataSet(ConfigConnection, "select * from sqlite_master where [type]='table' and [name]='" + (strTableName ?? string.Empty).Replace("'", "''") + "'"))
+            string quotedTableName = "\"" + (tableName ?? string.Empty).Replace("\"", "\"\"") + "\"";
+            using (DataSet dtSource = SqlLiteHelper.ExecuteDataSet(ConfigConnection, "select * from sqlite_master where [type]='table' and [name]='" + (tableName ?? string.Empty).Replace("'", "''") + "'"))
             {
                 if (dtSource.Tables[0].Rows.Count > 0)
                 {
-                    SqlLiteHelper.CheckColumnExists<T>(ConfigConnection, strTableName);
+                    SqlLiteHelper.CheckColumnExists<T>(ConfigConnection, tableName);
                     List<(string Type, string Name, string Remark)> propertyList = ClassPropertyHelper.GetPropertyNames(model);
                     // The update has no where clause, so it writes to every row in the table.
                     string sql = "update " + quotedTableName + " set " + ClassPropertyHelper.ToSqlLiteUpdateString(propertyList);
@@ -146,7 +144,7 @@ namespace Client.PC.MainApp.Business
                 {
                     // When the table is missing, it is created from the passed model, so the first
                     // save stores its values.
-                    SqlLiteHelper.CreateTable<T>(ConfigConnection, strTableName, model);
+                    SqlLiteHelper.CreateTable<T>(ConfigConnection, tableName, model);
                 }
             }
         }

@@ -87,13 +87,12 @@ namespace Client.PC.MainApp.Business
             client.Timeout = 2000;
             var request = new RestRequest(Method.POST);
             var response = client.Execute(request);
-            string content = response.Content;
             if (response.ErrorException != null || string.IsNullOrEmpty(response.Content))
             {
                 return null;
             }
             // The body is XML, not JSON; gamename is used when parsing it.
-            return DownloadMapXMLModel.LoadXML(content, gamename);
+            return DownloadMapXMLModel.LoadXML(response.Content, gamename);
         }
         #endregion
     }

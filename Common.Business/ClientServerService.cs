@@ -26,14 +26,13 @@ namespace Common.Business
             client.Timeout = 1000;
             var request = new RestRequest(Method.POST);
             var response = client.Execute(request);
-            var content = response.Content;
             // A transport error or an empty body both yield null, so callers must treat null as
             // "version unknown" rather than as an exception.
             if (response.ErrorException != null || string.IsNullOrEmpty(response.Content))
             {
                 return null;
             }
-            return JsonConvert.DeserializeObject<ClientVersionModel>(content);
+            return JsonConvert.DeserializeObject<ClientVersionModel>(response.Content);
         }
 
         /// <summary>

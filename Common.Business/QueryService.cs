@@ -19,17 +19,15 @@ namespace Common.Business
         /// </summary>
         public GameServerInfo QueryGameServerInfo(GameServerInfo info)
         {
-            // data is the same object as info, so the caller's instance is changed in place and
-            // also returned.
-            var data = info;
+            // The caller's instance is changed in place and also returned.
             var queryInfo = info.Ip.GetServerInfo(info.Port);
             // When the query returns null, the map shows the failure text and the numeric fields
             // fall back to 0.
-            data.MapName = queryInfo?.Map ?? "查询失败";
-            data.Ping = queryInfo != null ? Convert.ToInt32(queryInfo.Ping) : 0;
-            data.Player = queryInfo?.Players ?? 0;
-            data.MaxPlayer = queryInfo?.MaxPlayers ?? 0;
-            return data;
+            info.MapName = queryInfo?.Map ?? "查询失败";
+            info.Ping = queryInfo != null ? Convert.ToInt32(queryInfo.Ping) : 0;
+            info.Player = queryInfo?.Players ?? 0;
+            info.MaxPlayer = queryInfo?.MaxPlayers ?? 0;
+            return info;
         }
 
         /// <summary>

@@ -279,8 +279,7 @@ namespace VelviRix.Client.PC.MainApp.ViewModels
             //因为通过扫描进程的方式关闭进程有点耗时但也还行，所以丢到线程池防止界面卡顿
             await Task.Run(() =>
            {
-               Process[] Processes = Process.GetProcesses();
-               foreach (var item in Processes)
+               foreach (var item in Process.GetProcesses())
                {
                    // Matches any process whose name contains csgo, case-sensitively, so other
                    // processes with that text in their name are stopped too.
