@@ -263,10 +263,10 @@ namespace Client.PC.MainApp.Modules.Download.ViewModels
                 // so the next check finds the file missing and downloads it again.
                 try
                 {
-                    using (var testinput = File.OpenRead(bz2filefolder + fileName + ".bz2"))
-                    using (var yourcontent = File.Open(bz2filefolder + fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
+                    using (var input = File.OpenRead(bz2filefolder + fileName + ".bz2"))
+                    using (var output = File.Open(bz2filefolder + fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
                     {
-                        BZip2Helper.Decompress(testinput, yourcontent, true);
+                        BZip2Helper.Decompress(input, output, true);
                     }
                 }
                 catch

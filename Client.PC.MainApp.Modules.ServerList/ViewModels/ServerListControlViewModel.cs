@@ -273,25 +273,24 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
 
             Task.Factory.StartNew(() =>
             {
-                var gameServer = ServiceFactory.GetServerListService();
-                var datal = gameServer.GetGameServerDatas((GameServerGameType)GameTypeValue, GameServerNetType.ALL, (GameServerModeType)GameServerTypeValue);
+                var servers = ServiceFactory.GetServerListService().GetGameServerDatas((GameServerGameType)GameTypeValue, GameServerNetType.ALL, (GameServerModeType)GameServerTypeValue);
                 // If there are no servers, the list is emptied on the UI thread. The continuation
                 // still runs and clears the open status.
-                if (datal.Count == 0)
+                if (servers.Count == 0)
                 {
                     Application.Current.Dispatcher.BeginInvoke(new Action(() => GameServerInfos = new AsyncObservableCollection<GameServerInfo>()));
                     return;
                 }
                 // Servers are queried concurrently, and ForEach blocks until every query has
                 // finished. Only then is the list published.
-                Parallel.ForEach(datal, (item) => {
+                Parallel.ForEach(servers, (item) => {
                     item = ServiceFactory.GetQueryService().QueryGameServerInfo(item);
                 });
 
                 // The collection is replaced on the UI thread instead of being filled in place.
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    GameServerInfos = new AsyncObservableCollection<GameServerInfo>(datal);
+                    GameServerInfos = new AsyncObservableCollection<GameServerInfo>(servers);
                 }));
 
                 // This delays the continuation, so the open status is cleared at least 250 ms
@@ -334,10 +333,10 @@ namespace Client.PC.MainApp.Modules.ServerList.ViewModels
 
                     
                     // CSGO servers look up maps under "csgo", and every other group uses "css".
-                    var doownloadMapList = ServiceFactory.GetDownloadService().GetDownloadMapList(Map, info.ServerGroup==GameServerGameType.CounterStrikeGlobalOffensive?"csgo":"css");
+                    var downloadMapList = ServiceFactory.GetDownloadService().GetDownloadMapList(Map, info.ServerGroup==GameServerGameType.CounterStrikeGlobalOffensive?"csgo":"css");
                      
                     // A null list is tolerated. Only an exact map-name match counts.
-                    var mapInfo = doownloadMapList?.FirstOrDefault(x => x.mapname == Map);
+                    var mapInfo = downloadMapList?.FirstOrDefault(x => x.mapname == Map);
                     
                     // With no match, a fixed placeholder text and "N/A" are shown.
                     Remark = mapInfo == null? "暂无地图译名" : mapInfo.mapchiname;

@@ -58,10 +58,10 @@ namespace Client.PC.MainApp.Modules.Update.ViewModels
         {
             try
             {
-                var versionId = ServiceFactory.GetClientService().GetAPIClientVersion();
+                var clientVersion = ServiceFactory.GetClientService().GetAPIClientVersion();
                 // No version from the API leaves UpdateInfo null without telling the user.
-                if (versionId == null) return;
-                UpdateInfo = ServiceFactory.GetUpdateService().GetUpdateInfos(versionId.Version, versionId.VersionID);
+                if (clientVersion == null) return;
+                UpdateInfo = ServiceFactory.GetUpdateService().GetUpdateInfos(clientVersion.Version, clientVersion.VersionID);
             }
             catch (Exception ex)
             {
