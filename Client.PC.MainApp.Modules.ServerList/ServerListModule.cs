@@ -1,4 +1,5 @@
 using Client.PC.MainApp.Modules.ServerList.Views;
+using Client.PC.MainApp.Modules.ServerList.ViewModels;
 using Prism.Ioc;
 using Prism.Modularity;
 using Prism.Regions;
@@ -18,8 +19,8 @@ namespace VelviRix.Client.PC.MainApp.Modules.ServerList
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
             // These names are the keys that navigation requests must use.
-            containerRegistry.RegisterForNavigation<ServerListControl, global::Client.PC.MainApp.Modules.ServerList.ViewModels.ServerListControlViewModel>("ServerList");
-            containerRegistry.RegisterForNavigation<EditFastSelectorServerListControl, global::Client.PC.MainApp.Modules.ServerList.ViewModels.EditFastSelectorServerListControlViewModel>("EditFastSelectorServerList");
+            containerRegistry.RegisterForNavigation<ServerListControl, ServerListControlViewModel>("ServerList");
+            containerRegistry.RegisterForNavigation<EditFastSelectorServerListControl, EditFastSelectorServerListControlViewModel>("EditFastSelectorServerList");
         }
     }
 }
