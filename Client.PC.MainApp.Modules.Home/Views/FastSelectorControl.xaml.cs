@@ -9,7 +9,7 @@ namespace Client.PC.MainApp.Modules.Home.Views
     {
         public FastSelectorControl()
         {
-            // Loads the XAML layout, which holds only an empty Grid.
+            // Loads the XAML layout: the server panel inside its busy dialog.
             InitializeComponent();
         }
     }
